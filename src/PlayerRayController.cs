@@ -35,6 +35,7 @@ public class PlayerRayController : MonoBehaviour
         Debug.DrawRay(this.Player.transform.position + Player.transform.up * chngPvt, forward * length, Color.red);
         if (Physics.Raycast(this.Player.transform.position + Player.transform.up * chngPvt, forward * length, out hit))
         {
+            this.getHit = hit.point;
             if ((hit.collider.tag == "Robot" || hit.collider.tag == "Palyer" || hit.collider.tag == "EnemyCar") && hit.transform.name != this.transform.name)
             {
                 if (!this.IsRobot)
