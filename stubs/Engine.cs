@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum KeyCode { A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+	public enum KeyCode { T }
 
 	public class Object
 	{
