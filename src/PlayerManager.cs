@@ -278,7 +278,7 @@ public class PlayerManager : MonoBehaviour
 		else if (i == 2)
 		{
 			this.Robot.GetComponent<CharacterController>().enabled = false;
-			this.Robot.GetComponent<CharacterController>().Move(new Vector3(transform.position.x, 10, transform.position.z + 0.05f));
+			this.Robot.transform.position = new Vector3(this.Robot.transform.position.x, 10, this.Robot.transform.position.z + 0.05f);
 
 			this.AttackCol.GetComponent<BoxCollider>().enabled = true;
 			this.KickCol.GetComponent<BoxCollider>().enabled = true;
@@ -360,6 +360,7 @@ public class PlayerManager : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 
 		this.IsJump = true;
+		this.Robot.GetComponent<CharacterController>().enabled = true;
 
 		yield return new WaitForSeconds(2.5f);
 		this.IsJump = false;
@@ -377,7 +378,7 @@ public class PlayerManager : MonoBehaviour
 		this.Car.transform.position = this.Target.transform.position;
 		this.Car.transform.rotation = this.Target.transform.rotation;
 
-		this.Car.transform.rotation = Quaternion.Euler(new Vector3(0f, this.Target.transform.rotation.y, this.Target.transform.rotation.z));
+		this.Car.transform.rotation = Quaternion.Euler(new Vector3(0f, this.Target.transform.rotation.eulerAngles.y, this.Target.transform.rotation.eulerAngles.z));
 		this.Robot.SetActive(false);
 		this.Target = this.Car;
 		this.Car.SetActive(true);
@@ -399,7 +400,7 @@ public class PlayerManager : MonoBehaviour
 		this.Robot.transform.position = this.Target.transform.position;
 		this.Robot.transform.rotation = this.Target.transform.rotation;
 
-		this.Robot.transform.rotation = Quaternion.Euler(new Vector3(0f, this.Target.transform.rotation.y, 0f));
+		this.Robot.transform.rotation = Quaternion.Euler(new Vector3(0f, this.Target.transform.rotation.eulerAngles.y, 0f));
 		
 		this.Robot.SetActive(true);
 		this.Target = this.Robot;

@@ -33,7 +33,7 @@ public class PlayerRayController : MonoBehaviour
         Vector3 forward = this.Player.transform.TransformDirection(Vector3.forward);
 
         Debug.DrawRay(this.Player.transform.position + Player.transform.up * chngPvt, forward * length, Color.red);
-        if (Physics.Raycast(this.Player.transform.position + Player.transform.up * chngPvt, forward * length, out hit))
+        if (Physics.Raycast(this.Player.transform.position + Player.transform.up * chngPvt, forward, out hit, length))
         {
             this.getHit = hit.point;
             if ((hit.collider.tag == "Robot" || hit.collider.tag == "Palyer" || hit.collider.tag == "EnemyCar") && hit.transform.name != this.transform.name)

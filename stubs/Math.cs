@@ -54,6 +54,14 @@ namespace UnityEngine
 		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
+		// The degrees (0 to 360) that Euler turns back into this rotation.
+		public Vector3 eulerAngles => new Vector3(
+			Degrees(MathF.Asin(Math.Clamp(2f * (this.w * this.x - this.y * this.z), -1f, 1f))),
+			Degrees(MathF.Atan2(2f * (this.w * this.y + this.x * this.z), 1f - 2f * (this.x * this.x + this.y * this.y))),
+			Degrees(MathF.Atan2(2f * (this.w * this.z + this.x * this.y), 1f - 2f * (this.x * this.x + this.z * this.z))));
+
+		static float Degrees(float radians) => (radians * 180f / MathF.PI + 360f) % 360f;
+
 		static Quaternion Axis(float ax, float ay, float az, float degrees)
 		{
 			float half = degrees * MathF.PI / 360f, s = MathF.Sin(half);

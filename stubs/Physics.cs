@@ -41,12 +41,12 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The nearest enabled collider of an active object along the ray, with no length limit; one that holds the start is passed over.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		// The nearest enabled collider of an active object within maxDistance along the ray; one that holds the start is passed over.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default;
 			direction = direction * (1f / direction.magnitude);
-			float best = float.MaxValue;
+			float best = maxDistance;
 			foreach (Collider c in Engine.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList())
 			{
 				Vector3 low = c.transform.position - c.size * 0.5f, high = low + c.size;

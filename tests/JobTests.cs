@@ -16,13 +16,17 @@ public class JobTests
 	[Fact]
 	public void FirstFrameHasTheRobotOnFoot()
 	{
+		pm.Robot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 		Run(0.02f);
+		Assert.Equal(1f, pm.Robot.transform.forward.x, 3);
 		Assert.False(pm.Car.activeSelf);
 		Assert.True(pm.RobotControl.activeSelf);
 		Assert.Equal(1f, pm.healthbar.fillAmount);
 		Assert.Equal("Robot", Target(pm));
 		Assert.Same(pm.Robot, pm.GetComponent<RadarSystem>().Player);
 		Assert.Equal(GlobalGameHandler.GameState.GameStart, GlobalGameHandler.gameState);
+		pm.SetPostionCar();
+		Assert.Equal(1f, pm.Car.transform.forward.x, 3);
 	}
 
 	[Fact]
@@ -117,13 +121,16 @@ public class JobTests
 		Assert.Equal("Punch", animator.state);
 		Run(1.6f);
 
+		pm.Robot.transform.position = new Vector3(2f, 0f, 3f);
 		pm.RobotKick(2);
+		Assert.Equal(new Vector3(2f, 10f, 3.05f).ToString(), pm.Robot.transform.position.ToString());
 		Assert.True(pm.AttackCol.GetComponent<BoxCollider>().enabled && pm.KickCol.GetComponent<BoxCollider>().enabled);
 		Assert.Equal("Attack", animator.state);
 		Run(2.9f);
 		Assert.False(pm.Attack.interactable);
 		Run(0.2f);
 		Assert.True(pm.Attack.interactable);
+		Assert.Equal(28.05f, pm.Robot.transform.position.z, 3);
 		Assert.False(pm.AttackCol.GetComponent<BoxCollider>().enabled);
 
 		pm.RobotKick(3);
@@ -204,8 +211,9 @@ public class JobTests
 	{
 		Transform enemy = this.scene.Enemy.transform;
 		PlayerRayController ray = this.scene.Enemy.GetComponent<PlayerRayController>();
-		Run(0.02f);
+		Run(2f);
 		float z = enemy.position.z;
+		Assert.Equal(11.5f, z, 3);
 		Run(1f);
 		Assert.Equal(z, enemy.position.z);
 		Assert.Equal(0.5f, ray.GetHitPoint().z, 3);
@@ -217,10 +225,10 @@ public class JobTests
 
 		GameObject ground = new GameObject("Ground") { tag = "Ground" };
 		ground.AddComponent<BoxCollider>();
-		ground.transform.position = new Vector3(0f, 0f, 10f);
+		ground.transform.position = new Vector3(0f, 0f, 4f);
 		Run(0.02f);
 		Assert.True(ray.isGroundedd);
-		Assert.Equal(10.5f, ray.GetHitPoint().z, 3);
+		Assert.Equal(4.5f, ray.GetHitPoint().z, 3);
 		Run(1f);
 		Assert.Equal(z - 5f, enemy.position.z, 1);
 
