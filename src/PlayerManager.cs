@@ -283,7 +283,7 @@ public class PlayerManager : MonoBehaviour
 			this.AttackCol.GetComponent<BoxCollider>().enabled = true;
 			this.KickCol.GetComponent<BoxCollider>().enabled = true;
 			this.Robot.GetComponent<Animator>().Play("Attack");
-			StartCoroutine(waitforKick1());
+			StartCoroutine(waitforAttack());
 		}
 		else if (i == 3)
 		{
@@ -355,7 +355,7 @@ public class PlayerManager : MonoBehaviour
 		this.PunchCol.GetComponent<BoxCollider>().enabled = false;
 		this.AttackCol.GetComponent<BoxCollider>().enabled = false;
 	}
-	IEnumerator waitforKick1()
+	IEnumerator waitforAttack()
 	{
 		yield return new WaitForSeconds(0.5f);
 
