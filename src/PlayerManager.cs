@@ -296,9 +296,9 @@ public class PlayerManager : MonoBehaviour
 			this.Attack.interactable = false;
 		}
 	}
-	IEnumerator waitforCar(bool isCar1)
+	IEnumerator waitforCar(bool wasCar)
 	{
-		if (isCar1)
+		if (wasCar)
 		{
 			yield return new WaitForSeconds(1f);
 			this.Car.GetComponent<Rigidbody>().isKinematic = false;
@@ -306,7 +306,7 @@ public class PlayerManager : MonoBehaviour
 		
       	yield return new WaitForSeconds(6f);
 
-		if (!isCar1)
+		if (!wasCar)
 		{
 			this.Car.transform.position = this.Robot.transform.position;
 			this.Car.transform.rotation = this.Robot.transform.rotation;
