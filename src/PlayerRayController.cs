@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PlayerRayController : MonoBehaviour
 {
-    Vector3 getHit;
+    Vector3 hitPoint;
     public Vector3 offsets;
     public float chngPvt;
     RaycastHit hit;
@@ -35,7 +35,7 @@ public class PlayerRayController : MonoBehaviour
         Debug.DrawRay(this.Player.transform.position + Player.transform.up * chngPvt, forward * length, Color.red);
         if (Physics.Raycast(this.Player.transform.position + Player.transform.up * chngPvt, forward, out hit, length))
         {
-            this.getHit = hit.point;
+            this.hitPoint = hit.point;
             if ((hit.collider.tag == "Robot" || hit.collider.tag == "Palyer" || hit.collider.tag == "EnemyCar") && hit.transform.name != this.transform.name)
             {
                 if (!this.IsRobot)
@@ -70,6 +70,6 @@ public class PlayerRayController : MonoBehaviour
 	}
     public Vector3 GetHitPoint()
     {
-        return this.getHit;
+        return this.hitPoint;
     }
 }
